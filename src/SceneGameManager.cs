@@ -158,6 +158,7 @@ public class SceneGameManager : MonoBehaviour
 
                     if (ok)
                     {
+                        playingMiniGame = true;
                         currentMiniGame = studios[i].parts[j].minigameNumber;
                         currentMiniGamePart = studios[i].parts[j];
                         miniGames.SelectMinigame(currentMiniGame, studios[i].parts[j].GetDifficulty());
