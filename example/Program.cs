@@ -17,8 +17,7 @@ while ((line = Console.ReadLine()) != null)
     }
     else if (w is ["click", var x, var y] && float.TryParse(x, out float px) && float.TryParse(y, out float py))
     {
-        Input.Press(px, py);
-        GameScene.Run(0.02f);
+        GameScene.Click(px, py);
     }
     else if (w is ["camera", var p] && int.TryParse(p, out int studio) && studio >= 0 && studio < 3)
     {
@@ -115,6 +114,12 @@ public static class GameScene
     public static void Run(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 50); i++) Engine.Frame(0.02f);
+    }
+
+    public static void Click(float x, float y)
+    {
+        Input.Press(x, y);
+        Run(0.02f);
     }
 
     public static string Status(SceneGameManager game)

@@ -13,12 +13,6 @@ public class GameTests
         for (int i = 0; i < 5000 && !done(); i++) GameScene.Run(0.02f);
     }
 
-    static void Click(float x, float y)
-    {
-        Input.Press(x, y);
-        GameScene.Run(0.02f);
-    }
-
     int OnAir() => Array.FindIndex(game.recCameraText, t => t.text == "REC");
 
     Reporter ReporterOf(int studio) => (Reporter)game.studios[studio].sObjects[0];
@@ -88,18 +82,18 @@ public class GameTests
         var shown = game.miniGames.miniGames;
         GameScene.Run(0.02f);
         parts[0].setCurrentLife(50);
-        Click(1392, 324);
-        Click(700, 324);
+        GameScene.Click(1392, 324);
+        GameScene.Click(700, 324);
         Assert.DoesNotContain(shown, m => m.activeSelf);
-        Click(528, 324);
+        GameScene.Click(528, 324);
         Assert.True(shown[0].activeSelf);
         Assert.Equal(3, game.miniGames.difficulty);
         parts[1].setCurrentLife(50);
-        Click(1392, 324);
+        GameScene.Click(1392, 324);
         Assert.False(shown[1].activeSelf);
         game.FinishMiniGame(true);
         Assert.Equal(100, parts[0].getCurrentLife());
-        Click(1392, 324);
+        GameScene.Click(1392, 324);
         Assert.True(shown[1].activeSelf);
         float life = parts[1].getCurrentLife();
         game.FinishMiniGame(false);
